@@ -1,0 +1,77 @@
+using System;
+using System.Collections;
+using System.Collections.ObjectModel;
+using System.Collections.Specialized;
+using System.Windows;
+using System.Linq;
+
+using Valmebex.Graph.DataModel.AxisCalculation;
+
+namespace Valmebex.Graph.DataModel
+{
+    public class PointBlock : IEnumerable
+    {
+        public delegate void PointChangedDelegate(object sender, EventArgs e);
+	    /// <summary>
+	    /// Static, so every PointBlock raises it, and sender identifies which block changed.
+	    /// </summary>
+	    public static event PointChangedDelegate PointsChanged;
+        private ObservableCollection<Point> m_PointList = new ObservableCollection<Point>();
+        private Range m_DataRange = new Range(0, 0);
+		public PointBlock()
+        {
+			m_PointList.CollectionChanged += m_PointList_CollectionChanged;
+        }
+        private void m_PointList_CollectionChanged(object sender,
+                                                NotifyCollectionChangedEventArgs e)
+        {
+            // Copied to a local so a handler unsubscribing between the null check and the call
+            // cannot cause a null invocation.
+            PointChangedDelegate handler = PointsChanged;
+            if (handler != null)
+            {
+                // Raised before DataRange is updated, so listeners reading it here see the range
+                // before this change.
+                handler(this, new EventArgs());
+            }
+            if (e.Action == NotifyCollectionChangedAction.Add)
+            {
+                // Only the added points are folded into the range, since the earlier points were
+                // already counted.
+                foreach (Point p in e.NewItems.Cast<Point>())
+                {
+                    m_DataRange.AddBound(p.Y);
+                }
+            }
+            else
+            {
+                // Any other action, such as Remove or Reset, folds every current point's Y into
+                // the range again.
+                foreach(Point p in m_PointList)
+                {
+                    m_DataRange.AddBound(p.Y);
+                }
+            }
+        }
+        public ObservableCollection<Point> PointList
+        {
+            get { return m_PointList; }
+            set { m_PointList = value; }
+        }
+	    public Range DataRange
+	    {
+	        get { return m_DataRange; }
+	        set { m_DataRange = value; }
+	    }
+        public override string ToString()
+        {
+            return String.Format("{0} points: {1}", 
+                                 m_PointList.Count,
+                                 m_DataRange.ToString());
+        }
+        public IEnumerator GetEnumerator()
+        {
+            return m_PointList.GetEnumerator();
+        }
+    }
+}
