@@ -11,7 +11,7 @@ namespace Valmebex.Graph.DataModel
 {
     public class PointBlock : IEnumerable
     {
-        public delegate void PointChangedDelegate(object sender, EventArgs e);
+        public delegate void PointChangedDelegate(object sender, System.EventArgs e);
 	    /// <summary>
 	    /// Static, so every PointBlock raises it, and sender identifies which block changed.
 	    /// </summary>
@@ -32,7 +32,7 @@ namespace Valmebex.Graph.DataModel
             {
                 // Raised before DataRange is updated, so listeners reading it here see the range
                 // before this change.
-                handler(this, new EventArgs());
+                handler(this, new System.EventArgs());
             }
             if (e.Action == NotifyCollectionChangedAction.Add)
             {

@@ -26,7 +26,7 @@ namespace Valmebex.Graph.DataModel
                 }
                 if (TransformChanged != null)
                 {
-                    TransformChanged(this, new EventArgs());
+                    TransformChanged(this, new System.EventArgs());
                 }
             }
         }
@@ -45,7 +45,7 @@ namespace Valmebex.Graph.DataModel
                 }
                 if (TransformChanged != null)
                 {
-                    TransformChanged(this, new EventArgs());
+                    TransformChanged(this, new System.EventArgs());
                 }
             }
         }
