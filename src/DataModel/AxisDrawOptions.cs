@@ -125,6 +125,7 @@ namespace Valmebex.Graph.DataModel
             ado.MinorTickLength = this.MinorTickLength;
             ado.MinorTickCount = this.MinorTickCount;
             ado.LabelFontSize = this.LabelFontSize;
+            ado.AxisWidth = this.AxisWidth;
 
             return ado;
         }

@@ -16,12 +16,15 @@ namespace Valmebex.Graph.DataModel
             get => m_Point.X;
             set
             {
+                Point l_OldPoint = m_Point;
                 m_Point = new Point(value, m_Point.Y);
                 if (PropertyChanged != null)
                 {
                     PropertyChanged(this, new PropertyChangedEventArgs("X"));
                     PropertyChanged(this, new PropertyChangedEventArgs("Point"));
                 }
+                if (ValuesChanged != null)
+                    ValuesChanged(l_OldPoint, m_Point, m_Point - l_OldPoint);
             }
         }
         public double Y
@@ -29,12 +32,15 @@ namespace Valmebex.Graph.DataModel
             get => m_Point.Y;
             set
             {
+                Point l_OldPoint = m_Point;
                 m_Point = new Point(m_Point.X, value);
                 if (PropertyChanged != null)
                 {
                     PropertyChanged(this, new PropertyChangedEventArgs("Y"));
                     PropertyChanged(this, new PropertyChangedEventArgs("Point"));
                 }
+                if (ValuesChanged != null)
+                    ValuesChanged(l_OldPoint, m_Point, m_Point - l_OldPoint);
             }
         }
         public Point Point

@@ -52,12 +52,12 @@ namespace Valmebex.Graph.DataModel
 
         public double Transform(double value)
         {
-            return InverseTransform(value, this.Offset, this.Scale);
+            return Transform(value, this.Offset, this.Scale);
         }
 
         public double InverseTransform(double value)
         {
-            return Transform(value, this.Offset, this.Scale);
+            return InverseTransform(value, this.Offset, this.Scale);
         }
 
         /// <summary>

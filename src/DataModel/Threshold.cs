@@ -111,13 +111,13 @@ namespace Valmebex.Graph.DataModel
             {
                 return m_HighlightPoints;
             }
-            // Refreshes the trace adorners before the new value is stored, so the refresh still
-            // sees the old flag. Needs a parent axis with a host chart.
+            // Stores the new value before refreshing the trace adorners, so the refresh sees it.
+            // Needs a parent axis with a host chart.
             set
             {
+                m_HighlightPoints = value;
                 // force a refresh to make trace points do their thing
                 m_ParentAxis.HostChart.UpdateTraceAdorners();
-                m_HighlightPoints = value;
             }
         }
 
@@ -157,7 +157,7 @@ namespace Valmebex.Graph.DataModel
             StreamGeometry geo = new StreamGeometry();
             StreamGeometryContext ctx = geo.Open();
 
-            // With Unused, nothing is rebuilt and Data, Fill and position keep their old values.
+            // With Unused, the drawn geometry is cleared so nothing shows.
             if (m_Direction != ThresholdDirection.Unused)
             {
                 if (m_ParentAxis.Orientation == AxisOrientation.X)
@@ -194,10 +194,10 @@ namespace Valmebex.Graph.DataModel
                 }
                 else
                 {
-                    if (m_Direction == ThresholdDirection.Positive)
+                    if (m_Direction == ThresholdDirection.Negative)
                     {
-                        // On a Y axis, a positive band lies at y 0 to GradientWidth in canvas
-                        // units, which is below the line in screen space.
+                        // On a Y axis, a negative band lies at y 0 to GradientWidth in canvas
+                        // units, which is below the line in screen space, where values are lower.
                         ctx.BeginFigure(new Point(0, 0), true, true);
                         ctx.LineTo(new Point(m_ParentAxis.HostChart.eleTraceCanvas.ActualWidth, 0), true, true);
 
@@ -237,6 +237,10 @@ namespace Valmebex.Graph.DataModel
                 // Placed at the same z-order as the traces.
                 m_Geometry.SetValue(Canvas.ZIndexProperty, Chart.ZINDEX_TRACE);
                 UpdatePosition();
+            }
+            else
+            {
+                m_Geometry.Data = null;
             }
         }
 
@@ -301,7 +305,7 @@ namespace Valmebex.Graph.DataModel
             }
             else
             {
-                if (threshold.Direction == ThresholdDirection.Negative)
+                if (threshold.Direction == ThresholdDirection.Positive)
                 {
                     gb.StartPoint = new Point(0.5, 0);
                     gb.EndPoint = new Point(0.5, 1);

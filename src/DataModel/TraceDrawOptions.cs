@@ -122,6 +122,8 @@ namespace Valmebex.Graph.DataModel
             options.FilledColour = this.FilledColour;
             options.LineWidth = this.LineWidth;
             options.StrokeColour = this.StrokeColour;
+            options.FillMode = this.FillMode;
+            options.StateMode = this.StateMode;
             return options;
         }
 

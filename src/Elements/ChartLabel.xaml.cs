@@ -1,6 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 using Valmebex.Graph.DataModel;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
@@ -182,12 +183,13 @@ namespace Valmebex.Graph.Elements
         }
 
         /// <summary>
-        /// Leaves the text blocks as they were, and no change event is raised.
+        /// Leaves the text blocks as they were and resets the edit boxes from them, keeping their
+        /// one-way bindings; no change event is raised.
         /// </summary>
         public void CancelEdit()
         {
-            m_TextBlock_LabelSummary.Text = m_TextBlock_LabelSummary.Text;
-            m_TextBlock_LabelDetails.Text = m_TextBlock_LabelDetails.Text;
+            m_TextBox_Summary.SetCurrentValue(TextBox.TextProperty, m_TextBlock_LabelSummary.Text);
+            m_TextBox_Details.SetCurrentValue(TextBox.TextProperty, m_TextBlock_LabelDetails.Text);
             ResizeTextBoxes(new Size(m_TextBlock_LabelSummary.ActualWidth, m_TextBox_Summary.Height),
                 new Size(m_TextBlock_LabelSummary.ActualWidth, m_TextBox_Details.Height));
             ToggleEditMode(false);
@@ -243,6 +245,16 @@ namespace Valmebex.Graph.Elements
         private void m_Location_ValuesChanged(Point a_OldRange, Point a_NewRange, Vector a_VectorToNew)
         {
             FireLabelChanged();
+        }
+
+        /// <summary>
+        /// Buttons and edit boxes inside the label handle their own clicks, so only a click on the
+        /// label itself raises LabelClick.
+        /// </summary>
+        protected override void OnMouseLeftButtonUp(MouseButtonEventArgs e)
+        {
+            base.OnMouseLeftButtonUp(e);
+            RaiseEvent(new ChartLabelEventArgs(LabelClickEvent, this));
         }
 
         #endregion

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
 using System.Windows.Media;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
@@ -22,6 +23,10 @@ namespace Valmebex.Graph.Elements
         /// between the title and the ticks.
         /// </summary>
         private const int MinLabelGap = 5;
+        /// <summary>
+        /// Keeps the value tooltip clear of the mouse pointer, so it never covers the axis under it.
+        /// </summary>
+        private const int ToolTipOffset = 16;
         private string m_Key = "";
         private int m_SpaceBetweenLabelAndTicks = MinLabelGap;
 
@@ -37,6 +42,7 @@ namespace Valmebex.Graph.Elements
         private AxisCalculator m_AxisCalculator = new NumericAxisCalculator();
         private double m_ScaleFactor = 1.0d;
         private SingleAxisTransform m_Transform = new SingleAxisTransform();
+        private ToolTip m_ToolTip = new ToolTip { Placement = PlacementMode.Relative };
 
         public SingleAxisTransform Transform
         {
@@ -576,14 +582,32 @@ namespace Valmebex.Graph.Elements
 
         private void UserControl_MouseEnter(object sender, MouseEventArgs e)
         {
+            m_ToolTip.PlacementTarget = this;
+            UpdateToolTip(e.GetPosition(this));
+            m_ToolTip.IsOpen = true;
         }
 
         private void UserControl_MouseLeave(object sender, MouseEventArgs e)
         {
+            m_ToolTip.IsOpen = false;
         }
 
         private void UserControl_MouseMove(object sender, MouseEventArgs e)
         {
+            UpdateToolTip(e.GetPosition(this));
+        }
+
+        /// <summary>
+        /// Shows the value under the mouse, taken along the axis from its Range; on a Y axis values
+        /// grow upward, so the fraction is counted from the bottom.
+        /// </summary>
+        private void UpdateToolTip(Point a_Position)
+        {
+            Range l_Range = Range;
+            double l_Fraction = (m_Orientation == AxisOrientation.X) ? a_Position.X / ActualWidth : 1 - a_Position.Y / ActualHeight;
+            m_ToolTip.Content = LabelAtPoint(l_Range.Start + l_Fraction * (l_Range.End - l_Range.Start));
+            m_ToolTip.HorizontalOffset = a_Position.X + ToolTipOffset;
+            m_ToolTip.VerticalOffset = a_Position.Y + ToolTipOffset;
         }
 
         #endregion
