@@ -259,10 +259,8 @@ namespace Valmebex.Graph.Elements
         /// </summary>
         public Range GetCurrentRange(Axis a_Axis)
         {
-            Rect l_View = GetCurrentRange();
-            if (a_Axis.Orientation == AxisOrientation.X)
-                return new Range(a_Axis.ApplyInverseScaleAndOffset(l_View.Left), a_Axis.ApplyInverseScaleAndOffset(l_View.Right));
-            return new Range(a_Axis.ApplyInverseScaleAndOffset(l_View.Top), a_Axis.ApplyInverseScaleAndOffset(l_View.Bottom));
+            Range l_Range = a_Axis.Range;
+            return new Range(a_Axis.ApplyInverseScaleAndOffset(l_Range.Start), a_Axis.ApplyInverseScaleAndOffset(l_Range.End));
         }
 
         public Point ChartToClientSpace(Point a_Point)

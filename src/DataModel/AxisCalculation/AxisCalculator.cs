@@ -13,6 +13,12 @@ namespace Valmebex.Graph.DataModel.AxisCalculation
     {
         #region ===| Instance Data |===
 
+        /// <summary>
+        /// The step or unit chosen for the majors is the smallest that gives no more majors than
+        /// this.
+        /// </summary>
+        protected const int MaxMajorSteps = 10;
+
         private string m_Label = "";
         private string m_UnitLabel = "";
         private string m_UnitAbbreviation = "";

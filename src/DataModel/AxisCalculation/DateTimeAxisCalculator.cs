@@ -11,11 +11,6 @@ namespace Valmebex.Graph.DataModel.AxisCalculation
     {
         #region ===| Instance Data |===
 
-        /// <summary>
-        /// The unit chosen is the smallest that gives no more majors than this.
-        /// </summary>
-        private const int MaxMajorSteps = 10;
-
         private DateTime m_Origin;
         private DateDisplay m_DateDisplay = DateDisplay.Auto;
 

@@ -9,11 +9,6 @@ namespace Valmebex.Graph.DataModel.AxisCalculation
     public class NumericAxisCalculator : AxisCalculator
     {
         /// <summary>
-        /// The step is the smallest round step that gives no more majors than this.
-        /// </summary>
-        private const int MaxMajorSteps = 10;
-
-        /// <summary>
         /// Majors at every multiple of the step inside the range, about five to ten of them. Values
         /// are rounded to the step's decimals so they print cleanly: a step of 0.1 gives 0.3, not
         /// 0.30000000000000004.
