@@ -95,8 +95,9 @@ namespace Valmebex.Graph
 
         private void Button_Click(object sender, RoutedEventArgs e)
         {
-            // Expects at least one trace that holds a label, as Add Trace creates.
-            Chart.Traces[0].Labels[0].Expand(true);
+            // Expands the first trace's first label, as Add Trace creates; with none, it does nothing.
+            if (Chart.Traces.Count > 0 && Chart.Traces[0].Labels.Count > 0)
+                Chart.Traces[0].Labels[0].Expand(true);
         }
     }
 }

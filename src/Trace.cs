@@ -526,6 +526,7 @@ namespace Valmebex.Graph
                             RenderSpike(context, Data);
                             break;
                         case DrawMode.Smooth:
+                            context.Close();
                             throw new NotImplementedException("Smooth Chart Not yet Implemented");
                   
                     }
@@ -761,7 +762,7 @@ namespace Valmebex.Graph
                             {
                                 context.BeginFigure(this.AlignPointWithAxis(new Point(newBase, p.Y)), true, true);
                             }
-                            DrawSpike(context, m_Bounds, p);                            
+                            DrawSpike(context, AxisDerivedBounds, AlignPointWithAxis(p));
                         }
                         else if (p == pb.PointList[pb.PointList.Count - 1])
                         {
@@ -779,7 +780,7 @@ namespace Valmebex.Graph
                         }
                         else
                         {
-                            DrawSpike(context, m_Bounds, AlignPointWithAxis(p));
+                            DrawSpike(context, AxisDerivedBounds, AlignPointWithAxis(p));
                         }
                     }
                 }

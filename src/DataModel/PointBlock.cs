@@ -25,15 +25,6 @@ namespace Valmebex.Graph.DataModel
         private void m_PointList_CollectionChanged(object sender,
                                                 NotifyCollectionChangedEventArgs e)
         {
-            // Copied to a local so a handler unsubscribing between the null check and the call
-            // cannot cause a null invocation.
-            PointChangedDelegate handler = PointsChanged;
-            if (handler != null)
-            {
-                // Raised before DataRange is updated, so listeners reading it here see the range
-                // before this change.
-                handler(this, new System.EventArgs());
-            }
             if (e.Action == NotifyCollectionChangedAction.Add)
             {
                 // Only the added points are folded into the range, since the earlier points were
@@ -45,18 +36,34 @@ namespace Valmebex.Graph.DataModel
             }
             else
             {
-                // Any other action, such as Remove or Reset, folds every current point's Y into
-                // the range again.
+                // Any other action, such as Remove or Reset, starts the range anew, as a new block
+                // has it, and folds every current point's Y into it.
+                m_DataRange = new Range(0, 0);
                 foreach(Point p in m_PointList)
                 {
                     m_DataRange.AddBound(p.Y);
                 }
             }
+            // Copied to a local so a handler unsubscribing between the null check and the call
+            // cannot cause a null invocation.
+            PointChangedDelegate handler = PointsChanged;
+            if (handler != null)
+            {
+                // Raised after DataRange is updated, so listeners reading it here see this change.
+                handler(this, new System.EventArgs());
+            }
         }
         public ObservableCollection<Point> PointList
         {
             get { return m_PointList; }
-            set { m_PointList = value; }
+            // The handler moves to the new collection, and its points count as a Reset.
+            set
+            {
+                m_PointList.CollectionChanged -= m_PointList_CollectionChanged;
+                m_PointList = value;
+                m_PointList.CollectionChanged += m_PointList_CollectionChanged;
+                m_PointList_CollectionChanged(m_PointList, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+            }
         }
 	    public Range DataRange
 	    {
