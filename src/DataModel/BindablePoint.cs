@@ -71,7 +71,7 @@ namespace Valmebex.Graph.DataModel
 
         public event PropertyChangedEventHandler PropertyChanged;
 
-        public delegate void ValuesChangedDelegate(Point a_OldRange, Point a_NewRange, Vector a_VectorToNew);
+        public delegate void ValuesChangedDelegate(Point a_OldPoint, Point a_NewPoint, Vector a_VectorToNew);
 
         public event ValuesChangedDelegate ValuesChanged;
 

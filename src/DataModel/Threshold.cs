@@ -252,21 +252,20 @@ namespace Valmebex.Graph.DataModel
         /// </summary>
         public void UpdatePosition()
         {
-            double leftOffset = 0;
+            double canvasOffset = 0;
             double appliedValue = m_ParentAxis.ApplyScaleAndOffset(m_Value);
 
             if (m_ParentAxis.Orientation == AxisOrientation.X)
             {
                 Point converted = m_ParentAxis.HostChart.ChartToClientSpace(new Point(appliedValue, 0));
-                leftOffset = converted.X;
-                Geometry.SetValue(Canvas.LeftProperty, leftOffset);
+                canvasOffset = converted.X;
+                Geometry.SetValue(Canvas.LeftProperty, canvasOffset);
                 Geometry.Height = m_ParentAxis.HostChart.eleTraceCanvas.ActualHeight;
             }
             else
             {
-                // On a Y axis the offset is used as Canvas.Top, despite the variable's name.
-                leftOffset = m_ParentAxis.HostChart.ChartToClientSpace(new Point(0, appliedValue)).Y;
-                Geometry.SetValue(Canvas.TopProperty, leftOffset);
+                canvasOffset = m_ParentAxis.HostChart.ChartToClientSpace(new Point(0, appliedValue)).Y;
+                Geometry.SetValue(Canvas.TopProperty, canvasOffset);
                 Geometry.Width = m_ParentAxis.HostChart.eleTraceCanvas.ActualWidth;
             }
         }

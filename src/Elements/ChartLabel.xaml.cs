@@ -17,7 +17,7 @@ namespace Valmebex.Graph.Elements
         #region Fields
 
         /// <summary>
-        /// Not read by any shown code; it is only stored, set through DrawMode or the four-argument
+        /// Nothing reads it yet; it is only stored, set through DrawMode or the four-argument
         /// constructor.
         /// </summary>
         LabelDrawMode m_DrawMode;
@@ -147,12 +147,12 @@ namespace Valmebex.Graph.Elements
         /// Does nothing if already editing, so repeated calls neither restart the animations nor
         /// move focus again.
         /// </summary>
-        public void Edit(Size a_SummarysSize, Size a_DetailsSize, bool a_ShowDetails, bool a_FocusKeyboard)
+        public void Edit(Size a_SummarySize, Size a_DetailsSize, bool a_ShowDetails, bool a_FocusKeyboard)
         {
             if (m_IsEditMode == false)
             {
                 ToggleEditMode(true);
-                ResizeTextBoxes(a_SummarysSize, a_DetailsSize);
+                ResizeTextBoxes(a_SummarySize, a_DetailsSize);
 
                 // The details are shown only when asked and not already open, so an already
                 // expanded label is left as it is.
@@ -242,7 +242,7 @@ namespace Valmebex.Graph.Elements
             CancelEdit();
         }
 
-        private void m_Location_ValuesChanged(Point a_OldRange, Point a_NewRange, Vector a_VectorToNew)
+        private void m_Location_ValuesChanged(Point a_OldPoint, Point a_NewPoint, Vector a_VectorToNew)
         {
             FireLabelChanged();
         }
@@ -362,10 +362,10 @@ namespace Valmebex.Graph.Elements
 
         #region Constructors
 
-        public ChartLabelEventArgs(RoutedEvent a_RoutedEvent, ChartLabel a_ChangeLabel)
+        public ChartLabelEventArgs(RoutedEvent a_RoutedEvent, ChartLabel a_ChangedLabel)
             : base(a_RoutedEvent)
         {
-            m_ChangedLabel = a_ChangeLabel;
+            m_ChangedLabel = a_ChangedLabel;
         }
 
         #endregion
