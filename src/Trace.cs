@@ -365,12 +365,6 @@ namespace Valmebex.Graph
         {
             List<PointBlock> Clipped = new List<PointBlock>();
             Rect CurrentRange = ParentChart.GetCurrentRange();
-            int pixellated = 0;
-            int clipped = 0;
-            int totalPoints = 0;
-            Rect CurretGlobalRange = ParentChart.GetCurrentRange();
-            double width = ParentChart.eleTraceCanvas.ActualWidth;
-            double height = ParentChart.eleTraceCanvas.ActualHeight;
 
             Point localPerPixel = ParentChart.ChartToClientSpace(new Point(1, 1));
             // Abs keeps the size positive whichever direction the client axes run.
@@ -400,7 +394,6 @@ namespace Valmebex.Graph
                         // First Point of this PointBlock
                         bufferPointBlock.PointList.Add(p);
                         pixelPointAdded = true;
-                        totalPoints++;
                     }
                     else if (p == lastPoint)
                     { 
@@ -411,16 +404,10 @@ namespace Valmebex.Graph
                             {
                                 // Add in the last point, as it was not previously added
                                 bufferPointBlock.PointList.Add(previousPoint);
-                                totalPoints++;
                             }
                             if (ArePointWellDefined(p, previousPoint, Pixelation) == true)
                             {
                                 bufferPointBlock.PointList.Add(p);
-                                totalPoints++;
-                            }
-                            else
-                            {
-                                pixellated++;
                             }
                         }
                     }
@@ -432,24 +419,17 @@ namespace Valmebex.Graph
                             // Need to insert the previous point, as we are during a clipping event, or have just started a firstpass
                             bufferPointBlock.PointList.Add(previousPoint);
                             pixelPointAdded = true;
-                            totalPoints++;
                         }
 
                         if (ArePointWellDefined(p2P, p1P, Pixelation) == true)
                         {
                             bufferPointBlock.PointList.Add(p);
-                            totalPoints++;
-                        }
-                        else
-                        {
-                            pixellated++;
                         }
                     }
                     else
                     {
                         // Do Not Display
                         pixelPointAdded = false;
-                        clipped++;
                     }
 
                     // Set for next iteration
@@ -625,16 +605,7 @@ namespace Valmebex.Graph
 
         private void RenderState(StreamGeometryContext context, List<PointBlock> a_Data)
         {
-            double divider = 0;
-
-            int totalPoints = 0;
-
-            foreach (PointBlock pb in a_Data)
-            {
-                totalPoints += pb.PointList.Count;
-            }
-
-            divider = Math.Max(m_Bounds.Bottom, m_Bounds.Top) - m_Bounds.Height / 2;
+            double divider = Math.Max(m_Bounds.Bottom, m_Bounds.Top) - m_Bounds.Height / 2;
 
             Point lastpoint = new Point();
             foreach (PointBlock pb in PointBlockList)
@@ -682,7 +653,7 @@ namespace Valmebex.Graph
                          DrawStep(context,AlignPointWithAxis(lastpoint),AlignPointWithAxis(currentPoint));
                     }
 
-                    lastpoint = new Point(currentPoint.X, currentPoint.Y);
+                    lastpoint = currentPoint;
                 }
             }
         }
@@ -709,16 +680,6 @@ namespace Valmebex.Graph
 
         private void RenderSpike(StreamGeometryContext context, List<PointBlock> a_Data)
         {
-            int totalPoints = 0;
-
-            foreach (PointBlock pb in a_Data)
-            {
-                totalPoints += pb.PointList.Count;
-            }
-
-            double max = Math.Max(m_Bounds.Bottom, m_Bounds.Top);
-            double divider = m_Bounds.Height / 2;
-
             {
                 // Sets the base of each figure. Mode A uses the low edge of the data bounds (Top
                 // or Left), mode B the high edge (Bottom or Right), and any other mode keeps 0.

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.Windows;
-using System.Linq;
 
 using Valmebex.Graph.DataModel.AxisCalculation;
 
@@ -29,7 +28,7 @@ namespace Valmebex.Graph.DataModel
             {
                 // Only the added points are folded into the range, since the earlier points were
                 // already counted.
-                foreach (Point p in e.NewItems.Cast<Point>())
+                foreach (Point p in e.NewItems)
                 {
                     m_DataRange.AddBound(p.Y);
                 }

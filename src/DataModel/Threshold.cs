@@ -257,8 +257,7 @@ namespace Valmebex.Graph.DataModel
 
             if (m_ParentAxis.Orientation == AxisOrientation.X)
             {
-                Point converted = m_ParentAxis.HostChart.ChartToClientSpace(new Point(appliedValue, 0));
-                canvasOffset = converted.X;
+                canvasOffset = m_ParentAxis.HostChart.ChartToClientSpace(new Point(appliedValue, 0)).X;
                 Geometry.SetValue(Canvas.LeftProperty, canvasOffset);
                 Geometry.Height = m_ParentAxis.HostChart.eleTraceCanvas.ActualHeight;
             }
@@ -298,7 +297,7 @@ namespace Valmebex.Graph.DataModel
                 }
                 else
                 {
-                    gb.StartPoint = new Point(1, 1); ;
+                    gb.StartPoint = new Point(1, 1);
                     gb.EndPoint = new Point(0, 1);
                 }
             }
@@ -311,7 +310,7 @@ namespace Valmebex.Graph.DataModel
                 }
                 else
                 {
-                    gb.StartPoint = new Point(0.5, 1); ;
+                    gb.StartPoint = new Point(0.5, 1);
                     gb.EndPoint = new Point(0.5, 0);
                 }
             }

@@ -131,11 +131,9 @@ namespace Valmebex.Graph.Elements
             {
                 var l_ChartRange = m_HostChart.GetCurrentRange();
 
-                Range l_AxisRange = (m_Orientation == AxisOrientation.X)
+                return (m_Orientation == AxisOrientation.X)
                                         ? new Range(Math.Min(l_ChartRange.Left, l_ChartRange.Right), Math.Max(l_ChartRange.Left, l_ChartRange.Right))
                                         : new Range(Math.Min(l_ChartRange.Top, l_ChartRange.Bottom), Math.Max(l_ChartRange.Top, l_ChartRange.Bottom));
-                
-                return new Range(l_AxisRange.Start, l_AxisRange.End);
             }
         }
         public bool IsYAxis { get { return m_Orientation == AxisOrientation.Y; } }
@@ -325,7 +323,7 @@ namespace Valmebex.Graph.Elements
                 // The title wraps at half the axis length.
                 l_LabelFormatted.MaxTextWidth = ActualHeight / 2;
                 if (m_IsAltPos)
-                    l_DrawLocation.X = ActualWidth - 0;
+                    l_DrawLocation.X = ActualWidth;
                 else
                     l_DrawLocation.X = 2 + l_LabelFormatted.Height;
                 l_DrawLocation.Y = ActualHeight / 2;
@@ -364,7 +362,6 @@ namespace Valmebex.Graph.Elements
             if (this.IsYAxis)
                 drawingContext.PushTransform(new ScaleTransform(1, -1, 0, this.ActualHeight / 2));
 
-            int l_NumTicksToDraw = 1;
             foreach (var l_Tick in a_Ticks)
             {
                 // AxisPosition is a fraction of the axis length, and ticks outside 0 to 1 are not
@@ -428,7 +425,6 @@ namespace Valmebex.Graph.Elements
                                 }
                                 break;
                         }
-                        l_NumTicksToDraw++;
                     }
                 }
             }
