@@ -487,8 +487,7 @@ namespace Valmebex.Graph.Elements
         {
             // The chart range is passed back through the axis transform before ticks are computed,
             // so tick values are in the calculator's units.
-            var l_Range = new Range(ApplyInverseScaleAndOffset(Range.Start), ApplyInverseScaleAndOffset(Range.End));
-            return m_AxisCalculator.GetTickInfo(l_Range, m_DrawOptions);
+            return m_AxisCalculator.GetTickInfo(GetCurrentRange(), m_DrawOptions);
         }
 
         public string LabelAtPoint(double a_Value)
