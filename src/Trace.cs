@@ -680,6 +680,8 @@ namespace Valmebex.Graph
 
         private void RenderSpike(StreamGeometryContext context, List<PointBlock> a_Data)
         {
+            // The bounds stay put while the geometry is built, so they are scaled once.
+            Rect spikeBounds = AxisDerivedBounds;
             {
                 // Sets the base of each figure. Mode A uses the low edge of the data bounds (Top
                 // or Left), mode B the high edge (Bottom or Right), and any other mode keeps 0.
@@ -723,7 +725,7 @@ namespace Valmebex.Graph
                             {
                                 context.BeginFigure(this.AlignPointWithAxis(new Point(newBase, p.Y)), true, true);
                             }
-                            DrawSpike(context, AxisDerivedBounds, AlignPointWithAxis(p));
+                            DrawSpike(context, spikeBounds, AlignPointWithAxis(p));
                         }
                         else if (p == pb.PointList[pb.PointList.Count - 1])
                         {
@@ -741,7 +743,7 @@ namespace Valmebex.Graph
                         }
                         else
                         {
-                            DrawSpike(context, AxisDerivedBounds, AlignPointWithAxis(p));
+                            DrawSpike(context, spikeBounds, AlignPointWithAxis(p));
                         }
                     }
                 }
